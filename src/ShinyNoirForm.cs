@@ -27,7 +27,7 @@ namespace evvaFen {
         #region LocalFields
 
         private const float mainWindowRadius = 6f;
-        private bool updateWindowRegion;
+        private bool windowRegionSet;
 
         #endregion
 
@@ -127,9 +127,9 @@ namespace evvaFen {
             
             // The window region is set only on the first paint; a later change of Width or Height
             // keeps the old clip shape.
-            if (updateWindowRegion == false) {
+            if (!windowRegionSet) {
                 this.Region = new Region(roundedRectRegion);
-                updateWindowRegion = true;
+                windowRegionSet = true;
             }
 
             Color bgTopColor = Properties.Global.Default.BackgroundTopColor;
