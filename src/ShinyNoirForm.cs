@@ -118,9 +118,6 @@ namespace evvaFen {
         /// on top.
         /// </summary>
         protected void RenderBackground(Graphics g, MouseState mainWindowState) {
-            GraphicsPath roundedRect = null;
-            Pen borderPen = null;
-
             // This path is built on every call but only used for the first region; it is disposed
             // at the end either way.
             GraphicsPath roundedRectRegion = RoundRectPathRegion(0, 0, this.Width, this.Height, mainWindowRadius);
@@ -160,12 +157,10 @@ namespace evvaFen {
                 radialpath.Dispose();
             }
 
-            if (Properties.Global.Default.EnableHighlight == true) {
+            if (Properties.Global.Default.EnableHighlight) {
                 // The gloss covers the top half; integer division drops the odd pixel, so an
                 // 81-pixel-high window gets a 40-pixel band.
-                int hilightAreaHieght = Height / 2;
-                
-                Rectangle highlightRect = new Rectangle(0, 0, Width, hilightAreaHieght);
+                Rectangle highlightRect = new Rectangle(0, 0, Width, Height / 2);
 
                 // The alpha values 85 and 22 override any alpha in the setting, so the gloss is
                 // always translucent and fades toward its lower edge.
@@ -174,10 +169,10 @@ namespace evvaFen {
                 }
             }
             
-            borderPen = new Pen(Properties.Global.Default.BackgroundBorderColor);
+            Pen borderPen = new Pen(Properties.Global.Default.BackgroundBorderColor);
             // Width - 1 and Height - 1 keep the right and bottom edges of the border inside the
             // client area; a pen line at x = Width would be clipped.
-            roundedRect = RoundRectPath(0, 0, this.Width - 1, this.Height - 1, mainWindowRadius);
+            GraphicsPath roundedRect = RoundRectPath(0, 0, this.Width - 1, this.Height - 1, mainWindowRadius);
             g.DrawPath(borderPen, roundedRect);
             roundedRect.Dispose();
             borderPen.Dispose();
