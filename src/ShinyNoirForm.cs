@@ -2,10 +2,9 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using System.Drawing.Text;
 
 namespace evvaFen {
-    public class ShinyNoirForm : System.Windows.Forms.Form {
+    public class ShinyNoirForm : Form {
 
         #region InnerEnums
 
